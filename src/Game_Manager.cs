@@ -163,6 +163,10 @@ public class Game_Manager : MonoBehaviour {
         current_car.GetComponent<BikeControl>().resetCar_at_CheckPoint();
         // Respawn stays locked until the isRespawnDelay coroutine finishes.
         StartCoroutine( "isRespawnDelay");
+        if (reset_rigid_positions.instance)
+        {
+            reset_rigid_positions.instance.reset_position();
+        }
 
         reset_time();
         current_Status = GameStatus.Game_Play;
@@ -549,7 +553,7 @@ public class Game_Manager : MonoBehaviour {
             switch (reset_chance)
             {
                 case 0:
-                    Respawn_dialogue(false);
+                    Respawn_dialogue(true);
                     respawn_Button.SetActive(false);
 
                     watchVideo_Button.gameObject.SetActive(true);
@@ -561,7 +565,7 @@ public class Game_Manager : MonoBehaviour {
                     break;
 
                 case 1:
-                    Respawn_dialogue(false);
+                    Respawn_dialogue(true);
                     respawn_Button.SetActive(true);
                     watchVideo_Button.gameObject.SetActive(false);
 
@@ -915,6 +919,7 @@ public class Game_Manager : MonoBehaviour {
 
     public void Purchase_RespawnAllTime()
     {
+        Billing.Purchase("respawn_all_time", PurchasedSuccess_RespawnAllTime);
     }
 
     public void PurchasedSuccess_RespawnAllTime()
@@ -925,6 +930,7 @@ public class Game_Manager : MonoBehaviour {
 
     public void Purchase_RepositionAllTime()
     {
+        Billing.Purchase("reposition_all_time", PurchasedSuccess_RepositionnAllTime);
     }
 
     /// <summary>
@@ -936,7 +942,7 @@ public class Game_Manager : MonoBehaviour {
 
         Time.timeScale = 1;
         data_utility.instance.isRepositionAllTime = true;
-        current_car.GetComponent<RCCCarControllerV2>().resetCarPosition();
+        current_car.GetComponent<BikeControl>().resetCarPosition();
 
         if (repositionDialogue)
         {

@@ -105,8 +105,10 @@ public class Level_Screen : MonoBehaviour
                     level_scrollbar.value = 0.51f;
                 }
             // GameObject.Find only returns active objects, so a missing or inactive object named
-            // by next_level makes this throw.
-            GameObject.Find(Game_Manager.next_level).SetActive(true);
+            // by next_level (or none, "") is skipped.
+            GameObject next = GameObject.Find(Game_Manager.next_level);
+            if (next)
+                next.SetActive(true);
         }
 
     }
@@ -118,6 +120,11 @@ public class Level_Screen : MonoBehaviour
             return true;
         }
         return false;
+    }
+
+    void HideBanner()
+    {
+        LorroFenAdManager.Instance.HideBanner();
     }
 
     void hide_text()

@@ -390,7 +390,7 @@ public class Menu_Manager : MonoBehaviour
 
     public void PurchaseRemoveAds()
     {
-
+        Billing.Purchase("remove_ads", RemoveAds_Succeed);
     }
 
     public void RemoveAds_Succeed()

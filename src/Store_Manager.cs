@@ -772,8 +772,7 @@ public class Store_Manager : MonoBehaviour
 
 	public void PurchaseCars()
 	{
-		
-
+		Billing.Purchase ("all_cars", purchasedAllCars);
 	}
 
 	/// <summary>
