@@ -36,12 +36,16 @@ public abstract class Play : IDisposable
         Host.Boot();
     }
 
+    int said;
+
+    // Runs the commands; returns what was printed since the last call.
     protected string Do(params string[] lines)
     {
-        int start = output.GetStringBuilder().Length;
         foreach (string line in lines)
             Host.Do(line);
-        return output.ToString().Substring(start);
+        string text = output.ToString().Substring(said);
+        said += text.Length;
+        return text;
     }
 
     protected static data_utility Data => data_utility.instance;
