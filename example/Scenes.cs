@@ -126,6 +126,7 @@ public static class Scenes
         store.sc2D = Make("sc2D").AddComponent<SmoothCamera2D>();
         store.sc2D.gameObject.AddComponent<Camera>();
         Fill(store, canvas.transform);
+        store.loading_text_1.transform.parent = store.rewarded_dialogue.transform;
         Hide(store.previous, store.rewarded_dialogue, store.notEnough_cashPanel, store.loading_panel);
     }
 

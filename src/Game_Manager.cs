@@ -748,6 +748,11 @@ public class Game_Manager : MonoBehaviour {
             // The revive is granted in the completion callback, not here.
             YunBuAdManager.Instance.ShowVideo("failed", true, (onFinish) => { grant_revive_reward(); });
         }
+        else
+        {
+            loading_ = loading_text;
+            StartCoroutine("loadingVideo_text");
+        }
 
     }
 	
@@ -757,6 +762,11 @@ public class Game_Manager : MonoBehaviour {
         if (YunBuAdManager.Instance.HasVideo("end"))
         {
             YunBuAdManager.Instance.ShowVideo("end", true, (onFinish) => { granted_reposition(); });
+        }
+        else
+        {
+            loading_ = loading_text_repo;
+            StartCoroutine("loadingVideo_text");
         }
     
         
@@ -777,6 +787,7 @@ public class Game_Manager : MonoBehaviour {
 
     public void grant_revive_reward()
     {
+        current_Status = GameStatus.Game_Play;
         StartCoroutine("isRespawnDelay");
         current_car.GetComponent<BikeControl>().resetCar_at_CheckPoint();
         respawnDialogue.SetActive(false);
@@ -790,6 +801,7 @@ public class Game_Manager : MonoBehaviour {
 
     public void granted_reposition()
     {
+        current_Status = GameStatus.Game_Play;
         Time.timeScale = 1;
 
         // Gives back the chance that Reposition_Vehicle just used up.
@@ -806,6 +818,7 @@ public class Game_Manager : MonoBehaviour {
 
     public void Revive_chance()
     {
+        current_Status = GameStatus.Game_Play;
         // The free revive is now spent, so the next respawn offers the video option.
         reset_chance = 0;
 
@@ -934,23 +947,24 @@ public class Game_Manager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Turns on the all-time reposition, moves the car back and leaves the reposition dialogue on
-    /// screen.
+    /// Turns on the all-time reposition, moves the car back, closes the reposition dialogue and
+    /// goes back to play.
     /// </summary>
     public void PurchasedSuccess_RepositionnAllTime()
     {
 
         Time.timeScale = 1;
+        current_Status = GameStatus.Game_Play;
         data_utility.instance.isRepositionAllTime = true;
         current_car.GetComponent<BikeControl>().resetCarPosition();
 
         if (repositionDialogue)
         {
-            repositionDialogue.SetActive(true);
+            repositionDialogue.SetActive(false);
         }
         if (gamePlayDialogue)
         {
-            gamePlayDialogue.SetActive(false);
+            gamePlayDialogue.SetActive(true);
         }
     }
     #endregion

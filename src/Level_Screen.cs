@@ -93,8 +93,8 @@ public class Level_Screen : MonoBehaviour
     // This function active previous selected track level
     void level_selected()
     {
-        // Runs only when returning through the loading ad, and re-shows the level that was picked
-        // last time.
+        // Runs only when returning through the loading ad, and brings the level that the finished
+        // race unlocked (next_level) into view.
         if (Game_Manager.isLoadingADShow)
         {
             if (level_scrollbar)

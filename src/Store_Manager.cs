@@ -845,7 +845,8 @@ public class Store_Manager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Does nothing when no video is ready, leaving the dialog open.
+	/// When no video is ready, the dialog stays open and loadingVideo_text shows "Loading"... then
+	/// "Video Not Found!".
 	/// </summary>
 	public void grant_reward ()
 	{
@@ -859,6 +860,8 @@ public class Store_Manager : MonoBehaviour
 				show_cash ();
 				close_rewarded_dialogue ();
 			}));
+		} else {
+			StartCoroutine ("loadingVideo_text");
 		}
 
 	}
@@ -874,7 +877,7 @@ public class Store_Manager : MonoBehaviour
 	/// <summary>
 	/// Animated "Loading" text driven by a counter, one step per frame since WaitForSeconds(0)
 	/// resumes next frame; dots cycle every 3 frames, "Video Not Found!" appears at step 37 and
-	/// clears at 50. Nothing shown starts it.
+	/// clears at 50. grant_reward starts it when no video is ready.
 	/// </summary>
 	IEnumerator loadingVideo_text () 
 	{

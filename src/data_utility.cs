@@ -73,7 +73,8 @@ public class data_utility : MonoBehaviour
     }
 
     /// <summary>
-    /// Called with the finished scene's name: "LevelN" unlocks level N+1 and saves. Level9 has no next.
+    /// Called with the finished scene's name: "LevelN" unlocks level N+1, names it as
+    /// Game_Manager.next_level for the level list, and saves. Level9 has no next.
     /// </summary>
     public void Unlock_Nextlevel(string current_level)
     {
@@ -81,27 +82,35 @@ public class data_utility : MonoBehaviour
         {
             case "Level1":
                 level2 = 1;
+                Game_Manager.next_level = "Level2";
                 break;
             case "Level2":
                 level3 = 1;
+                Game_Manager.next_level = "Level3";
                 break;
             case "Level3":
                 level4 = 1;
+                Game_Manager.next_level = "Level4";
                 break;
             case "Level4":
                 level5 = 1;
+                Game_Manager.next_level = "Level5";
                 break;
             case "Level5":
                 level6 = 1;
+                Game_Manager.next_level = "Level6";
                 break;
             case "Level6":
                 level7 = 1;
+                Game_Manager.next_level = "Level7";
                 break;
             case "Level7":
                 level8 = 1;
+                Game_Manager.next_level = "Level8";
                 break;
             case "Level8":
                 level9 = 1;
+                Game_Manager.next_level = "Level9";
                 break;
         }
         save_data();

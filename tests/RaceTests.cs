@@ -72,14 +72,15 @@ public class RaceTests : Play
     public void J25_menu_or_next_after_a_finish_opens_the_levels_panel()
     {
         Race();
-        Do("click Game_Manager.onMenuClick", "wait 2.9");
+        string output = Do("touch Finish", "wait 1", "click Game_Manager.onMenuClick", "wait 2.9");
         Assert.True(Shown("loading_panel") && Application.loadedLevelName == "Level1");
-        Do("wait 0.2");
-        Assert.True(Application.loadedLevelName == "Menu" && Shown("levelsDialogue"));
-        Race();
-        string output = Do("touch Finish", "wait 1", "click Game_Manager.onNextClick", "wait 3.5");
+        output += Do("wait 0.5");
         Assert.True(Application.loadedLevelName == "Menu" && Shown("levelsDialogue"));
         Assert.DoesNotContain("Error", output);
+        Race("Level4");
+        Do("touch Finish", "wait 1", "click Game_Manager.onNextClick", "wait 3.5");
+        Assert.True(Application.loadedLevelName == "Menu" && Shown("levelsDialogue"));
+        Assert.Equal(0.51f, Get<Scrollbar>("level_scrollbar").value);
     }
 
     [Fact]
@@ -136,11 +137,19 @@ public class RaceTests : Play
         Assert.Equal("免费复活", Get<Text>("watch_video_text").text);
         Do("click Game_Manager.Revive_chance", "wait 1.1");
         Assert.True(!Shown("respawnDialogue") && Shown("gamePlayDialogue") && Car.transform.position.z == 0);
+        Do("key escape");
+        Assert.True(Shown("pauseDialogue"));
+        Do("key escape");
         Car.transform.position = new Vector3(0, 0, 100);
         Do("click Game_Manager.respawn_vehicle");
         Assert.True(Shown("watchVideo_Button") && !Shown("respawn_Button"));
+        YunBuAdManager.Instance.video_ready = false;
+        Do("click Game_Manager.watch_videoTo_Revice", "wait 0.7");
+        Assert.True(Shown("respawnDialogue") && Get<Text>("loading_text").text == "Video Not Found!");
+        YunBuAdManager.Instance.video_ready = true;
         Assert.Contains("video failed", Do("click Game_Manager.watch_videoTo_Revice", "wait 1.1"));
         Assert.True(!Shown("respawnDialogue") && Car.transform.position.z == 0 && Game.isCount_Down);
+        Assert.Equal(Game_Manager.GameStatus.Game_Play, Game.current_Status);
         Do("wait 1", "touch Finish");
         Assert.True(Shown("completeDialogue"));
     }
@@ -153,8 +162,13 @@ public class RaceTests : Play
         Assert.Equal(3, Car.transform.position.y);
         Do("click Game_Manager.Reposition_Vehicle");
         Assert.True(Shown("repositionDialogue") && Time.timeScale == 0.2f && Car.transform.position.y == 3);
+        YunBuAdManager.Instance.video_ready = false;
+        Do("click Game_Manager.watch_videoTo_Reposition");
+        Assert.Equal("Loading", Get<Text>("loading_text_repo").text);
+        YunBuAdManager.Instance.video_ready = true;
         Do("click Game_Manager.watch_videoTo_Reposition");
         Assert.True(!Shown("repositionDialogue") && Time.timeScale == 1 && Car.transform.position.y == 4);
+        Assert.Equal(Game_Manager.GameStatus.Game_Play, Game.current_Status);
         Do("click Game_Manager.Reposition_Vehicle");
         Assert.True(Shown("repositionDialogue"));
         Do("click Game_Manager.grant_Reward_InGamePlay");
@@ -172,11 +186,15 @@ public class RaceTests : Play
         Billing.SetPaysForTests(true);
         Do("click Game_Manager.Purchase_RespawnAllTime", "wait 1.1", "click Game_Manager.respawn_vehicle");
         Assert.True(Data.isRespawnAllTime && Shown("respawn_Button"));
-        Do("click Game_Manager.Revive_chance", "click Game_Manager.Purchase_RepositionAllTime");
-        Assert.True(Data.isRepositionAllTime && Shown("repositionDialogue") && Car.transform.position.y == 2);
+        Do("click Game_Manager.Revive_chance");
+        for (int i = 0; i < 3; i++)
+            Do("click Game_Manager.Reposition_Vehicle");
+        Do("click Game_Manager.Purchase_RepositionAllTime", "wait 7");
+        Assert.True(Data.isRepositionAllTime && Shown("gamePlayDialogue") && !Shown("repositionDialogue") && !Shown("failedDialogue"));
+        Assert.Equal(Game_Manager.GameStatus.Game_Play, Game.current_Status);
         for (int i = 0; i < 4; i++)
             Do("click Game_Manager.Reposition_Vehicle");
-        Assert.Equal(6, Car.transform.position.y);
+        Assert.Equal(8, Car.transform.position.y);
     }
 
     [Fact]

@@ -77,6 +77,11 @@ public class StoreTests : Play
         YunBuAdManager.Instance.video_ready = false;
         Do("click Store_Manager.watch_rewardedVideo_forcash");
         Assert.True(Shown("rewarded_dialogue") && Data.total_cash == 0);
+        Assert.Equal("Loading", Get<Text>("loading_text_1").text);
+        Do("wait 0.7");
+        Assert.Equal("Video Not Found!", Get<Text>("loading_text_1").text);
+        Do("wait 0.3");
+        Assert.True(Shown("rewarded_dialogue") && Get<Text>("loading_text_1").text == "");
         YunBuAdManager.Instance.video_ready = true;
         Do("click Store_Manager.watch_rewardedVideo_forcash");
         Assert.True(!Shown("rewarded_dialogue") && Get<Text>("total_cash").text == "1000");
