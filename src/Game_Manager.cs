@@ -268,6 +268,7 @@ public class Game_Manager : MonoBehaviour {
                     completeDialogue.SetActive(false);
                     failedDialogue.SetActive(false);
                     PlaySound.instance.PlayButtonSound();
+                    AudioListener.volume = 1;
                 }
             }
             else

@@ -28,7 +28,7 @@ public class Menu_Manager : MonoBehaviour
     public GameObject musicOff;
     public GameObject car;
     public Dropdown quality_dropdown;
-    int current_quality_value;
+    int current_quality_value = -1;
     public GameObject remove_Ads_obj;
 
     void Start()
@@ -37,9 +37,9 @@ public class Menu_Manager : MonoBehaviour
         Time.timeScale = 1f;
 
         isEscape = false;
-        // Both sound icons start hidden; only the music icons are set from the saved state here.
-        soundOn.SetActive(false);
-        soundOff.SetActive(false);
+        // The sound icons follow the saved sound flag.
+        soundOn.SetActive(data_utility.instance.sound == 1);
+        soundOff.SetActive(data_utility.instance.sound == 0);
 
         // A music value other than 0 or 1 leaves both music icons as they are in the scene.
         if (data_utility.instance.music == 1)
@@ -72,8 +72,8 @@ public class Menu_Manager : MonoBehaviour
             quitDialogue.SetActive(false);
         }
 
-        // current_quality_value starts at 0, so the saved quality is applied whenever the engine's
-        // current level isn't 0; when it is 0, the saved value and dropdown are left untouched.
+        // current_quality_value starts at -1, which is no quality level, so the saved quality is
+        // always applied and shown in the dropdown.
         if (current_quality_value != QualitySettings.GetQualityLevel())
         {
             QualitySettings.SetQualityLevel(data_utility.instance.quality_value);
@@ -205,6 +205,11 @@ public class Menu_Manager : MonoBehaviour
 
     public void play()
     {
+        if (!isClickable)
+        {
+            return;
+        }
+
         // Clicks stay blocked for 1.9 s, longer than the menu close plus levels open sequence.
         isClickable = false;
         menu_animation(false);

@@ -76,7 +76,7 @@ public class PlaySound : MonoBehaviour
     {
         if (data_utility.instance.music == 1)
         {
-            // Empty slots are skipped when playing, but the pause loops below do not skip them.
+            // Empty slots are skipped when playing and when pausing.
             for(int i = 0 ; i < awakeAudioSources.Length ; i++)
             {
                 if (awakeAudioSources[i])
@@ -89,7 +89,10 @@ public class PlaySound : MonoBehaviour
         {
             for (int i = 0; i < awakeAudioSources.Length; i++)
             {
-                awakeAudioSources[i].Pause();
+                if (awakeAudioSources[i])
+                {
+                    awakeAudioSources[i].Pause();
+                }
             }
         }
     }
@@ -110,7 +113,10 @@ public class PlaySound : MonoBehaviour
         {
             for (int i = 0; i < awakeSoundSources.Length; i++)
             {
-                awakeSoundSources[i].Pause();
+                if (awakeSoundSources[i])
+                {
+                    awakeSoundSources[i].Pause();
+                }
             }
         }
     }
@@ -119,7 +125,10 @@ public class PlaySound : MonoBehaviour
     {
         for (int i = 0; i < awakeAudioSources.Length; i++)
         {
-            awakeAudioSources[i].Pause();
+            if (awakeAudioSources[i])
+            {
+                awakeAudioSources[i].Pause();
+            }
         }
     }
 

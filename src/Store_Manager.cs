@@ -95,10 +95,13 @@ public class Store_Manager : MonoBehaviour
 
 		// Runs check_Available_Car a second time, which also points the camera at the current car.
 		switch_vehicle ();
-		// The previous button is only enabled here; its initial hidden state and the next button
-		// at the last car come from the scene.
+		// The previous button is only enabled here and the next button only hidden at the last
+		// car; their other states come from the scene.
 		if (current_vehicle_no > 0) {
 				button_status (previous, true);
+		}
+		if (current_vehicle_no >= total_vehicles - 1) {
+			button_status (next, false);
 		}
 
 
@@ -501,8 +504,7 @@ public class Store_Manager : MonoBehaviour
 		if (obj) {
 			obj.SetActive (status);
 		} else {
-			// Only reached when obj is null, so obj.name here raises instead of logging.
-			Debug.LogError (obj.name + " Not Found!");
+			Debug.LogError ("Button Not Found!");
 		}
 	}
 	

@@ -78,7 +78,7 @@ public class Timer : MonoBehaviour {
 
             if (timer_text)
             {
-                timer_text.text = string.Format("{0}:{1}", minutes, seconds);
+                timer_text.text = string.Format("{0}:{1:00}", minutes, seconds);
             }
             else
             {

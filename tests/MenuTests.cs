@@ -48,6 +48,7 @@ public class MenuTests : Play
     [Fact]
     public void J6_sound_off_and_on()
     {
+        PlaySound.instance.awakeSoundSources = new[] { null, Get<AudioSource>("awakeSoundSources0") };
         Assert.DoesNotContain("sound:", Do("click Menu_Manager.sound false"));
         Assert.False(Get<AudioSource>("awakeSoundSources0").isPlaying);
         Assert.Null(Get<AudioSource>("car"));
@@ -61,6 +62,7 @@ public class MenuTests : Play
     [Fact]
     public void J7_music_off_and_on()
     {
+        PlaySound.instance.awakeAudioSources = new[] { null, Get<AudioSource>("awakeAudioSources0") };
         Do("click Menu_Manager.music false");
         Assert.False(Get<AudioSource>("awakeAudioSources0").isPlaying);
         NewRun();

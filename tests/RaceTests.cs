@@ -46,6 +46,8 @@ public class RaceTests : Play
         Assert.True(Time.timeScale == 0 && Shown("pauseDialogue"));
         Do("key escape");
         Assert.True(Time.timeScale == 1 && Shown("gamePlayDialogue"));
+        Do("click Game_Manager.onPauseClick", "key escape");
+        Assert.True(Time.timeScale == 1 && AudioListener.volume == 1);
     }
 
     [Fact]
@@ -60,7 +62,7 @@ public class RaceTests : Play
         Assert.Equal(Game_Manager.GameStatus.Game_Play, Game.current_Status);
         Assert.Equal(new Vector3(0, 1, 0), Car.transform.position);
         Assert.True(Shown("gamePlayDialogue") && !Shown("respawnDialogue") && !Shown("failedDialogue"));
-        Assert.Equal("5:0", Get<Text>("timer_text").text);
+        Assert.Equal("5:00", Get<Text>("timer_text").text);
         Rigidbody prop = Get<Rigidbody>("fall_objs0");
         Assert.False(prop.useGravity);
         Assert.NotEqual(RigidbodyConstraints.None, prop.constraints);

@@ -26,6 +26,9 @@ public class StoreTests : Play
         Data.isPurchasedAllCars = true;
         Store();
         Assert.False(Get<Button>("WatchVideo").interactable || Shown("purchase_AllCars_Obj"));
+        Data.current_vehicle = 9;
+        Store();
+        Assert.False(Shown("next"));
     }
 
     [Fact]
