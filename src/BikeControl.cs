@@ -19,7 +19,7 @@ public class BikeControl : MonoBehaviour
     /// </summary>
     public void resetCarPosition()
     {
-        transform.position = transform.position + Vector3.up * 1f;
+        transform.position = transform.position + Vector3.up;
         transform.rotation = Quaternion.Euler(0, transform.eulerAngles.y, 0);
     }
 }

@@ -140,7 +140,7 @@ public class PlaySound : MonoBehaviour
             {
                 // The volume is the sound flag itself, which is 1 inside this branch, so clips
                 // always play at full volume.
-                AudioSource.PlayClipAtPoint(buttonClickSound, audio_listner_camera.transform.position, (float)data_utility.instance.sound);
+                AudioSource.PlayClipAtPoint(buttonClickSound, audio_listner_camera.transform.position, data_utility.instance.sound);
             }
             else
             {
@@ -157,7 +157,7 @@ public class PlaySound : MonoBehaviour
         {
             if (buttonOneSound && audio_listner_camera)
             {
-                AudioSource.PlayClipAtPoint(buttonOneSound, audio_listner_camera.transform.position, (float)data_utility.instance.sound);
+                AudioSource.PlayClipAtPoint(buttonOneSound, audio_listner_camera.transform.position, data_utility.instance.sound);
             }
             else
             {
@@ -171,7 +171,7 @@ public class PlaySound : MonoBehaviour
         {
             if (buttonTwoSound && audio_listner_camera)
             {
-                AudioSource.PlayClipAtPoint(buttonTwoSound, audio_listner_camera.transform.position, (float)data_utility.instance.sound);
+                AudioSource.PlayClipAtPoint(buttonTwoSound, audio_listner_camera.transform.position, data_utility.instance.sound);
             }
             else
             {
@@ -185,7 +185,7 @@ public class PlaySound : MonoBehaviour
         {
             if (buttonThreeSound && audio_listner_camera)
             {
-                AudioSource.PlayClipAtPoint(buttonThreeSound, audio_listner_camera.transform.position, (float)data_utility.instance.sound);
+                AudioSource.PlayClipAtPoint(buttonThreeSound, audio_listner_camera.transform.position, data_utility.instance.sound);
             }
             else
             {
@@ -199,7 +199,7 @@ public class PlaySound : MonoBehaviour
         {
             if (buttonWhooshSound && audio_listner_camera)
             {
-                AudioSource.PlayClipAtPoint(buttonWhooshSound, audio_listner_camera.transform.position, (float)data_utility.instance.sound);
+                AudioSource.PlayClipAtPoint(buttonWhooshSound, audio_listner_camera.transform.position, data_utility.instance.sound);
             }
             else
             {
@@ -214,7 +214,7 @@ public class PlaySound : MonoBehaviour
         {
             if (buttonWrongWaySound && audio_listner_camera)
             {
-                AudioSource.PlayClipAtPoint(buttonWrongWaySound, audio_listner_camera.transform.position, (float)data_utility.instance.sound);
+                AudioSource.PlayClipAtPoint(buttonWrongWaySound, audio_listner_camera.transform.position, data_utility.instance.sound);
             }
             else
             {
@@ -229,7 +229,7 @@ public class PlaySound : MonoBehaviour
         {
             if (buttonStatAnimationSound && audio_listner_camera)
             {
-                AudioSource.PlayClipAtPoint(buttonStatAnimationSound, audio_listner_camera.transform.position, (float)data_utility.instance.sound);
+                AudioSource.PlayClipAtPoint(buttonStatAnimationSound, audio_listner_camera.transform.position, data_utility.instance.sound);
             }
             else
             {
@@ -244,7 +244,7 @@ public void PlayNosPicUpSound()
         {
             if (buttonNosPickUpSound && audio_listner_camera)
             {
-                AudioSource.PlayClipAtPoint(buttonNosPickUpSound, audio_listner_camera.transform.position, (float)data_utility.instance.sound);
+                AudioSource.PlayClipAtPoint(buttonNosPickUpSound, audio_listner_camera.transform.position, data_utility.instance.sound);
             }
             else
             {

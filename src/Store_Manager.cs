@@ -79,7 +79,7 @@ public class Store_Manager : MonoBehaviour
 		
 		// Only this car is activated here; the others keep whatever active state the scene gave
 		// them, and switching cars only retargets the camera.
-		current_vehicle = (GameObject)all_vehicles [current_vehicle_no];
+		current_vehicle = all_vehicles [current_vehicle_no];
 		current_vehicle.SetActive (true);
 		
 		check_Available_Car ();
@@ -110,7 +110,7 @@ public class Store_Manager : MonoBehaviour
 		if (YunBuAdManager.Instance.HasVideo("free"))  {
 
 			// Ad availability is sampled once; the button does not update if a video loads later.
-			WatchVideo.interactable = true; ;
+			WatchVideo.interactable = true;
 
 		} else {
 
