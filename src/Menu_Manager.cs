@@ -94,20 +94,20 @@ public class Menu_Manager : MonoBehaviour
         {
             // A first back press only shows a toast; the second opens the exit prompt and resets
             // the flag, so the cycle starts again.
-            if (!istrue)
+            if (!isBackPressedOnce)
             {
                 LorroFenAdManager.Instance.ShowToast("再按一次退出游戏");
-                istrue = true;
+                isBackPressedOnce = true;
             }
-            else if (istrue)
+            else if (isBackPressedOnce)
             {
                 LorroFenAdManager.Instance.ShowExit();
-                istrue = false;
+                isBackPressedOnce = false;
             }
         }
     }
 
-    private bool istrue = false;
+    private bool isBackPressedOnce = false;
     void isClickable_setTrue()
     {
         isClickable = true;
