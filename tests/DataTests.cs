@@ -4,7 +4,7 @@ using Xunit;
 public class DataTests : Play
 {
     [Fact]
-    public void J1_new_player_then_saved_data_read_in_next_run()
+    public void new_player_then_saved_data_read_in_next_run()
     {
         Assert.Equal(new[] { 1, 0, 1, 0, 1, 1 }, new[] { Data.redCar, Data.yellowCar, Data.level1, Data.level2, Data.sound, Data.music });
         Data.total_cash = 777;
@@ -19,7 +19,7 @@ public class DataTests : Play
     }
 
     [Fact]
-    public void J2_unlock_next_level_saves_and_level9_has_no_next()
+    public void unlock_next_level_saves_and_level9_has_no_next()
     {
         Data.Unlock_Nextlevel("Level3");
         NewRun();

@@ -5,7 +5,7 @@ using Xunit;
 public class MenuTests : Play
 {
     [Fact]
-    public void J3_menu_start_applies_saved_music_ads_quality_or_shows_levels()
+    public void menu_start_applies_saved_music_ads_quality_or_shows_levels()
     {
         Assert.True(Shown("menu") && Shown("musicOn") && !Shown("musicOff") && Shown("remove_Ads_obj") && !Shown("levelsDialogue"));
         Data.music = 0;
@@ -20,7 +20,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J4_play_opens_levels_after_menu_clip_and_blocks_clicks()
+    public void play_opens_levels_after_menu_clip_and_blocks_clicks()
     {
         Assert.Contains("banner level", Do("click Menu_Manager.play"));
         Do("wait 0.7");
@@ -35,7 +35,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J5_setting_bar_toggles_and_blocks_other_buttons()
+    public void setting_bar_toggles_and_blocks_other_buttons()
     {
         Do("wait 1.1", "click Menu_Manager.setting");
         Assert.True(Shown("settingBar"));
@@ -46,7 +46,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J6_sound_off_and_on()
+    public void sound_off_and_on()
     {
         PlaySound.instance.awakeSoundSources = new[] { null, Get<AudioSource>("awakeSoundSources0") };
         Assert.DoesNotContain("sound:", Do("click Menu_Manager.sound false"));
@@ -60,7 +60,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J7_music_off_and_on()
+    public void music_off_and_on()
     {
         PlaySound.instance.awakeAudioSources = new[] { null, Get<AudioSource>("awakeAudioSources0") };
         Do("click Menu_Manager.music false");
@@ -72,7 +72,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J8_quality_dropdown_sets_and_saves_the_level()
+    public void quality_dropdown_sets_and_saves_the_level()
     {
         Do("click Menu_Manager.setting", "set quality_dropdown 4", "click Menu_Manager.quality_Setting");
         Assert.Equal(4, QualitySettings.GetQualityLevel());
@@ -81,14 +81,14 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J9_back_key_toast_then_exit_prompt()
+    public void back_key_toast_then_exit_prompt()
     {
         Assert.Contains("toast 再按一次退出游戏", Do("key escape"));
         Assert.Contains("exit prompt", Do("key escape"));
     }
 
     [Fact]
-    public void J10_quit_dialog_buttons()
+    public void quit_dialog_buttons()
     {
         Any("quitDialogue").SetActive(true);
         Any("menu").SetActive(false);
@@ -99,7 +99,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J11_remove_ads_unpaid_then_paid()
+    public void remove_ads_unpaid_then_paid()
     {
         Assert.Contains("not paid", Do("click Menu_Manager.PurchaseRemoveAds"));
         Assert.True(Shown("remove_Ads_obj") && !Data.Remove_ads);
@@ -111,7 +111,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J12_level_list_locks_and_all_levels_purchase()
+    public void level_list_locks_and_all_levels_purchase()
     {
         Do("wait 0.2");
         Assert.True(!Any("locked_level0").activeSelf && Any("locked_level1").activeSelf);
@@ -123,7 +123,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J13_load_level_locked_unlocked_level9_and_beyond()
+    public void load_level_locked_unlocked_level9_and_beyond()
     {
         Do("click Menu_Manager.play", "wait 1");
         Assert.Contains("banner hidden", Do("click Level_Screen.Load_level Level2", "wait 0.1"));
@@ -140,7 +140,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J14_audio_setting_reads_data_and_toggles_prefs()
+    public void audio_setting_reads_data_and_toggles_prefs()
     {
         Data.sound = 0;
         Load("Menu");

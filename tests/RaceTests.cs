@@ -13,7 +13,7 @@ public class RaceTests : Play
     }
 
     [Fact]
-    public void J22_race_start_activates_the_chosen_car_and_the_countdown()
+    public void race_start_activates_the_chosen_car_and_the_countdown()
     {
         PlayerPrefs.SetInt("scores", 42);
         Store_Manager.current_vehicle_no = 2;
@@ -33,7 +33,7 @@ public class RaceTests : Play
     }
 
     [Fact]
-    public void J23_pause_and_resume_by_button_and_back_key()
+    public void pause_and_resume_by_button_and_back_key()
     {
         Race();
         Assert.Contains("interstitial pause", Do("click Game_Manager.onPauseClick"));
@@ -51,7 +51,7 @@ public class RaceTests : Play
     }
 
     [Fact]
-    public void J24_restart_puts_everything_back_in_place()
+    public void restart_puts_everything_back_in_place()
     {
         Race();
         Do("touch fall_objs0", "click Game_Manager.Reposition_Vehicle", "click Game_Manager.Reposition_Vehicle");
@@ -71,7 +71,7 @@ public class RaceTests : Play
     }
 
     [Fact]
-    public void J25_menu_or_next_after_a_finish_opens_the_levels_panel()
+    public void menu_or_next_after_a_finish_opens_the_levels_panel()
     {
         Race();
         string output = Do("touch Finish", "wait 1", "click Game_Manager.onMenuClick", "wait 2.9");
@@ -86,7 +86,7 @@ public class RaceTests : Play
     }
 
     [Fact]
-    public void J26_timer_counts_down_pitches_up_and_fails_at_zero()
+    public void timer_counts_down_pitches_up_and_fails_at_zero()
     {
         Race();
         Timer.timer_instance.minutes = 1;
@@ -104,7 +104,7 @@ public class RaceTests : Play
     }
 
     [Fact]
-    public void J27_finish_unlocks_rewards_and_freezes()
+    public void finish_unlocks_rewards_and_freezes()
     {
         Race("Level9");
         Do("touch Finish");
@@ -119,7 +119,7 @@ public class RaceTests : Play
     }
 
     [Fact]
-    public void J28_back_key_on_the_revive_offer_fails_the_race()
+    public void back_key_on_the_revive_offer_fails_the_race()
     {
         Race();
         Do("click Game_Manager.respawn_vehicle");
@@ -130,7 +130,7 @@ public class RaceTests : Play
     }
 
     [Fact]
-    public void J29_free_revive_first_then_video_revive()
+    public void free_revive_first_then_video_revive()
     {
         Race();
         Car.transform.position = new Vector3(0, 0, 100);
@@ -157,7 +157,7 @@ public class RaceTests : Play
     }
 
     [Fact]
-    public void J30_two_free_repositions_then_the_video_one()
+    public void two_free_repositions_then_the_video_one()
     {
         Race();
         Do("click Game_Manager.Reposition_Vehicle", "click Game_Manager.Reposition_Vehicle");
@@ -180,7 +180,7 @@ public class RaceTests : Play
     }
 
     [Fact]
-    public void J31_all_time_revive_and_reposition_purchases()
+    public void all_time_revive_and_reposition_purchases()
     {
         Race();
         Assert.Contains("not paid", Do("click Game_Manager.Purchase_RespawnAllTime", "click Game_Manager.Purchase_RepositionAllTime"));
@@ -200,7 +200,7 @@ public class RaceTests : Play
     }
 
     [Fact]
-    public void J32_control_cycle_camera_switch_and_share()
+    public void control_cycle_camera_switch_and_share()
     {
         Race();
         RCCCarControllerV2 car = Car.GetComponent<RCCCarControllerV2>();
@@ -218,7 +218,7 @@ public class RaceTests : Play
     }
 
     [Fact]
-    public void J33_hits_spawn_short_lived_particles_but_not_at_the_finish()
+    public void hits_spawn_short_lived_particles_but_not_at_the_finish()
     {
         Race();
         Do("touch fall_objs0", "touch environment_activator");
@@ -230,7 +230,7 @@ public class RaceTests : Play
     }
 
     [Fact]
-    public void J34_boost_particles_and_sound()
+    public void boost_particles_and_sound()
     {
         Race();
         Do("click boost_effect.boost_enable true");
@@ -248,7 +248,7 @@ public class RaceTests : Play
     }
 
     [Fact]
-    public void J35_environment_activator_switches_upcoming_objects_on()
+    public void environment_activator_switches_upcoming_objects_on()
     {
         Race();
         Assert.False(Shown("upcoming_objects"));
@@ -257,7 +257,7 @@ public class RaceTests : Play
     }
 
     [Fact]
-    public void J36_props_fall_when_touched_and_reset_frozen()
+    public void props_fall_when_touched_and_reset_frozen()
     {
         Race();
         Any("fall_objs0").transform.localPosition = new Vector3(1, -20, 50);
@@ -271,7 +271,7 @@ public class RaceTests : Play
     }
 
     [Fact]
-    public void J37_pulsing_button_and_fade_out_closing_the_offer()
+    public void pulsing_button_and_fade_out_closing_the_offer()
     {
         Race();
         Transform button = Any("RepositionBtn").transform;
@@ -288,7 +288,7 @@ public class RaceTests : Play
     }
 
     [Fact]
-    public void J38_play_sound_only_while_sound_is_on()
+    public void play_sound_only_while_sound_is_on()
     {
         Race();
         AudioSource source = Get<AudioSource>("MainCamera");

@@ -10,7 +10,7 @@ public class StoreTests : Play
     }
 
     [Fact]
-    public void J15_store_start_shows_saved_car_and_its_state()
+    public void store_start_shows_saved_car_and_its_state()
     {
         Data.blueCar = 1;
         Data.current_vehicle = 3;
@@ -32,7 +32,7 @@ public class StoreTests : Play
     }
 
     [Fact]
-    public void J16_next_and_previous_browse_the_cars()
+    public void next_and_previous_browse_the_cars()
     {
         Store();
         Do("click Store_Manager.next_button");
@@ -56,7 +56,7 @@ public class StoreTests : Play
     }
 
     [Fact]
-    public void J17_purchase_with_exactly_enough_and_not_enough_cash()
+    public void purchase_with_exactly_enough_and_not_enough_cash()
     {
         Data.total_cash = 5000;
         Store();
@@ -72,7 +72,7 @@ public class StoreTests : Play
     }
 
     [Fact]
-    public void J18_rewarded_video_for_cash_and_none_ready()
+    public void rewarded_video_for_cash_and_none_ready()
     {
         Store();
         Do("click Store_Manager.add_cash");
@@ -95,7 +95,7 @@ public class StoreTests : Play
     }
 
     [Fact]
-    public void J19_all_cars_purchase_unpaid_then_paid()
+    public void all_cars_purchase_unpaid_then_paid()
     {
         Store();
         Do("click Store_Manager.next_button");
@@ -109,7 +109,7 @@ public class StoreTests : Play
     }
 
     [Fact]
-    public void J20_start_level_loads_the_chosen_level_after_3_s()
+    public void start_level_loads_the_chosen_level_after_3_s()
     {
         Store();
         Do("click Store_Manager.Start_level", "wait 2.9");
@@ -123,7 +123,7 @@ public class StoreTests : Play
     }
 
     [Fact]
-    public void J21_back_key_closes_dialogs_first_then_menu()
+    public void back_key_closes_dialogs_first_then_menu()
     {
         Store();
         Do("click Store_Manager.add_cash", "click Store_Manager.next_button", "click Store_Manager.purchase_car", "key escape");
